@@ -27,7 +27,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
         public void IntelTileClicked(int selectedIndex)
         {
-            
+            this.TilesContainer.SelectedIndex = selectedIndex;
         }
 
         private void IntelTile_Click(object sender, RoutedEventArgs e)
@@ -35,6 +35,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             try
             {
                 IntelTile intTile = e.OriginalSource as IntelTile;
+                this.IntelTileClicked((int)intTile.Tag);
                 System.Windows.MessageBox.Show("Inside mainpage grid - Tag is :: " + intTile.Tag);
             }
             catch (Exception)

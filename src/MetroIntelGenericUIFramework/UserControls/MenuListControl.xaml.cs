@@ -73,6 +73,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             nVisibleItems = numVisibleItems;
             this.currentlySelected = currentSelectedItem;
+            this.previousSelectedItem = currentSelectedItem;
             this.selectionChangedDelegate = selectionChanged;
 
             UpdateItems(listItems);

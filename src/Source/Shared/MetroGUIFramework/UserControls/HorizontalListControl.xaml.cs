@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
@@ -221,7 +222,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             string currentItem = null;
 
-            foreach (object numOfElements in stkPanelItems.Children)
+            foreach (object numOfElements in gridHzListControl.Children.OfType<Grid>().SelectMany(row => row.Children.Cast<object>()))
             {
                 ReadOnlyTextBox radioButton = numOfElements as ReadOnlyTextBox;
 
