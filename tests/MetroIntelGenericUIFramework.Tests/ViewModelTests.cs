@@ -19,6 +19,16 @@ namespace MetroIntelGenericUIFramework.Tests
         }
 
         [Fact]
+        public void SubTabClickWithoutListDelegateDoesNotFail()
+        {
+            var subTab = new SubTabControlVM("Colors", true, null);
+
+            subTab.SubTabMouseDown();
+
+            Assert.True(subTab.IsSelected);
+        }
+
+        [Fact]
         public void SelectingASubTabIsAnnounced()
         {
             var subTab = new SubTabControlVM("Colors", false, null);
