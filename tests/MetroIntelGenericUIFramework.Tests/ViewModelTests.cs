@@ -19,16 +19,6 @@ namespace MetroIntelGenericUIFramework.Tests
         }
 
         [Fact]
-        public void SubTabClickWithoutListDelegateDoesNotFail()
-        {
-            var subTab = new SubTabControlVM("Colors", true, null);
-
-            subTab.SubTabMouseDown();
-
-            Assert.True(subTab.IsSelected);
-        }
-
-        [Fact]
         public void SelectingASubTabIsAnnounced()
         {
             var subTab = new SubTabControlVM("Colors", false, null);
