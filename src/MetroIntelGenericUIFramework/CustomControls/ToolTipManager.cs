@@ -75,6 +75,11 @@ namespace MetroIntelGenericUIFramework.CustomControls
         /// </summary>
         public static bool bIsTooltipDurationSet = false;
 
+        /// <summary>
+        /// The element whose Tooltip show duration was set last.
+        /// </summary>
+        private static readonly WeakReference TooltipDurationSetElement = new WeakReference(null);
+
         #endregion DEFAULT VALUES
 
         /// <summary>
@@ -447,7 +452,7 @@ namespace MetroIntelGenericUIFramework.CustomControls
 
                 tIP.SetValue(ToolTip.ContentProperty, e.NewValue);
 
-                if (!bIsTooltipDurationSet && (ToolTipDurationOptions.STRINGLEN_BASED_ALGO == TooltTipDurationOption))
+                if (!(bIsTooltipDurationSet && target == TooltipDurationSetElement.Target) && (ToolTipDurationOptions.STRINGLEN_BASED_ALGO == TooltTipDurationOption) && null != e.NewValue)
                 {
                     if (e.NewValue.ToString().Length < 120)
                     {
@@ -505,6 +510,7 @@ namespace MetroIntelGenericUIFramework.CustomControls
         private static void OnShowDurationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             bIsTooltipDurationSet = true;
+            TooltipDurationSetElement.Target = d;
             FrameworkElement target = d as FrameworkElement;
             if (target != null)
             {
@@ -614,6 +620,8 @@ namespace MetroIntelGenericUIFramework.CustomControls
                     if (null != clickable)
                     {
                         Clickables[frameworkElement] = clickable;
+                        frameworkElement.Unloaded -= new RoutedEventHandler(OnControlUnloaded);
+                        frameworkElement.Unloaded += new RoutedEventHandler(OnControlUnloaded);
                         clickable.ToolTipClicked -= new RoutedEventHandler(OnClickableClicked);
                         clickable.ToolTipClicked += new RoutedEventHandler(OnClickableClicked);
                     }
@@ -636,10 +644,23 @@ namespace MetroIntelGenericUIFramework.CustomControls
                 if (null != clickable)
                 {
                     Clickables[frameworkElement] = clickable;
+                    frameworkElement.Unloaded -= new RoutedEventHandler(OnControlUnloaded);
+                    frameworkElement.Unloaded += new RoutedEventHandler(OnControlUnloaded);
                     clickable.ToolTipClicked -= new RoutedEventHandler(OnClickableClicked);
                     clickable.ToolTipClicked += new RoutedEventHandler(OnClickableClicked);
                 }
             }
+        }
+
+        /// <summary>
+        /// Releases the clickable of an element that unloads; OnControlLoaded maps it again when the element loads.
+        /// </summary>
+        private static void OnControlUnloaded(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement frameworkElement = (FrameworkElement)sender;
+            frameworkElement.Unloaded -= new RoutedEventHandler(OnControlUnloaded);
+            Clickables.Remove(frameworkElement);
+            frameworkElement.Loaded += new RoutedEventHandler(OnControlLoaded);
         }
 
         /// <summary>
@@ -656,14 +677,14 @@ namespace MetroIntelGenericUIFramework.CustomControls
         }
 
         /// <summary>
-        /// Close tool tips for the specified parent window
+        /// Close the other tool tips of the specified element's parent window
         /// </summary>
         private static void CloseOpenToolTips(FrameworkElement frameworkElement)
         {
             Window parent = frameworkElement.GetParent<Window>();
             if (null != parent)
-            {   //close open tool tips on the parent window
-                ToolTipWindows.Where(p => object.Equals(p.Value, parent)).ToList()
+            {   //close the other open tool tips on the parent window
+                ToolTipWindows.Where(p => object.Equals(p.Value, parent) && p.Key != ToolTipService.GetToolTip(frameworkElement)).ToList()
                     .ForEach(p => p.Key.IsOpen = false);
             }
         }
@@ -867,6 +888,7 @@ namespace MetroIntelGenericUIFramework.CustomControls
             {
                 ToolTipWindows[ttp].PreviewMouseDown -= new MouseButtonEventHandler(OnWindowMouseDown);
                 ToolTipWindows[ttp].PreviewKeyDown -= new KeyEventHandler(OnWindowKeyDown);
+                ToolTipWindows[ttp].KeyDown -= new KeyEventHandler(OnWindowKeyDown);
                 ToolTipWindows[ttp].SizeChanged -= new SizeChangedEventHandler(OnWindowSizeChanged);
                 ToolTipWindows.Remove(ttp);
             }
@@ -892,11 +914,11 @@ namespace MetroIntelGenericUIFramework.CustomControls
         private static Style GetDefaultStyle()
         {
             var resourceDictionary = LoadFromXaml(new Uri(@"/MetroIntelGenericUIFramework;component/Styles/ToolTip.xaml", UriKind.Relative)) as ResourceDictionary;
-            if (System.Threading.Thread.CurrentThread.CurrentUICulture.Name == "CHT" ||
-                    System.Threading.Thread.CurrentThread.CurrentUICulture.Name == "CHS" ||
-                    System.Threading.Thread.CurrentThread.CurrentUICulture.Name == "JPN" ||
-                    System.Threading.Thread.CurrentThread.CurrentUICulture.Name == "KOR" ||
-                    System.Threading.Thread.CurrentThread.CurrentUICulture.Name == "THA")
+            if (System.Threading.Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName == "CHT" ||
+                    System.Threading.Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName == "CHS" ||
+                    System.Threading.Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName == "JPN" ||
+                    System.Threading.Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName == "KOR" ||
+                    System.Threading.Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName == "THA")
             {
                 return resourceDictionary["ItalicToolTip"] as Style;
             }
