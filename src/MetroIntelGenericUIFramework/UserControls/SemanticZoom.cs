@@ -70,14 +70,14 @@ namespace MetroIntelGenericUIFramework.UserControls
                 header.TextOnTile.Text = mainPages[i];
                 categoryPanel.Children.Add(header);
 
-                for(int j = 0;j < subPages.Count;j++)
+                if (i < subPages.Count)
                 {
-                    for (int k = 0; k < subPages[j].Count; k++)
+                    for (int k = 0; k < subPages[i].Count; k++)
                     {
                         SematicZoomTile subHeader = new SematicZoomTile();
                         subHeader.Height = 80;
                         subHeader.Margin = new Thickness(5);
-                        subHeader.TextOnTile.Text = subPages[j][k];
+                        subHeader.TextOnTile.Text = subPages[i][k];
                         categoryPanel.Children.Add(subHeader);
                     }
                 }
