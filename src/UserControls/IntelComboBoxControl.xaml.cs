@@ -123,7 +123,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             else
             {
                 txtBlock.Text = txtBlockName;
-                if (currentSelected == "")
+                if (currentSelected == "" && !comboBox.Items.IsEmpty)
                 {
                     comboBox.SelectedValue = comboBox.Items.GetItemAt(0);
                 }
@@ -152,7 +152,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         /// <returns>The current selected item.</returns>
         public string CurrentSelected()
         {
-            return comboBox.SelectedItem.ToString();
+            return comboBox.SelectedItem?.ToString();
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         /// <param name="e">Leave it null, to be used by the system.</param>
         private void comboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (null != selectionChangedDelegate)
+            if (null != selectionChangedDelegate && null != comboBox.SelectedItem)
             {
                 selectionChangedDelegate(comboBox.SelectedItem.ToString());
             }

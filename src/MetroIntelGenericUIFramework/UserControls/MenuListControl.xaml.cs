@@ -92,7 +92,9 @@ namespace MetroIntelGenericUIFramework.UserControls
                 rb.Content = listItems[i];
                 rb.Style = FindResource("MenuListItemStyle") as Style;
                 rb.Checked += RadioButtonChecked;
+                this.internalFlag = true;
                 rb.IsChecked = check;
+                this.internalFlag = false;
 
                 AutomationProperties.SetAutomationId(rb, "MenuList_" + i.ToString());
                 SetAutomationProperties(rb, check);
@@ -156,7 +158,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
                 if (rb != null)
                 {
-                    if (item.Equals(rb.Content))
+                    if (object.Equals(item, rb.Content))
                     {
                         this.previousSelectedItem = item;
                         if (!(internalUpdate && callMenuClick))

@@ -52,7 +52,7 @@ namespace MetroIntelGenericUIFramework.UserControls
                 }
             }
 
-            if (currentSelected == "")
+            if (currentSelected == "" && labelNamesList.Count > 0)
             {
                 currentSelected = labelNamesList[0];
             }
@@ -68,7 +68,9 @@ namespace MetroIntelGenericUIFramework.UserControls
                     Style = (Style)this.FindResource("RadioButtonTabControlStyle")
                 };
                 this._tabItems[i].Checked += RadioButtonChecked;
+                _internalFlag = true;
                 this._tabItems[i].IsChecked = labelNamesList[i].Equals(currentSelected);
+                _internalFlag = false;
                 SetAutomationProperties(this._tabItems[i], _tabItems[i].IsChecked == true);
 
                 this.gridTabControl.ColumnDefinitions.Add(new ColumnDefinition());

@@ -115,6 +115,10 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             stkPanelItems.ColumnDefinitions.Clear();
             stkPanelItems.Children.Clear();
+            foreach (Grid rowGrid in gridHzListControl.Children.OfType<Grid>().Where(row => row != stkPanelItems).ToList())
+            {
+                gridHzListControl.Children.Remove(rowGrid);
+            }
 
             //Find how many rows are needed
             int totalRows = (listItems.Count - 1) / maxInRow;
@@ -124,6 +128,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
 
             int itemsToAdd = listItems.Count;
+            internalFlag = true;
             for (int currentRow = 0; currentRow < (totalRows + 1); currentRow++)
             {
                 Grid tempGrid = null;
@@ -162,6 +167,7 @@ namespace MetroIntelGenericUIFramework.UserControls
                     Grid.SetRow(tempGrid, 1 + currentRow);
                 }
             }
+            internalFlag = false;
         }
 
         private void RadioButtonChecked(object sender, RoutedEventArgs e)
