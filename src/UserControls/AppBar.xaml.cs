@@ -76,7 +76,8 @@ namespace MetroIntelGenericUIFramework.UserControls
                 return;
             }
 
-            this.AppBarButtonContainer.Columns = appBarButtons.Count < 4 ? 7 : appBarButtons.Count + 1;
+            int buttonsCount = this.AppBarButtonContainer.Children.Count + appBarButtons.Count;
+            this.AppBarButtonContainer.Columns = buttonsCount < 4 ? 7 : buttonsCount + 1;
 
             foreach (AppBarButton button in appBarButtons)
             {
@@ -132,7 +133,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             if (index > this.AppBarButtonContainer.Children.Count)
             {
-                for (int i = this.AppBarButtonContainer.Children.Count + 1; i < this.AppBarButtonContainer.Columns; i++)
+                for (int i = this.AppBarButtonContainer.Children.Count + 1; i < Math.Max(this.AppBarButtonContainer.Columns, index + 1); i++)
                 {
                     AppBarButton button = new AppBarButton();
                     this.AppBarButtonContainer.Children.Add(button);

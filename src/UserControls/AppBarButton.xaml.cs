@@ -239,7 +239,8 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             if (imagesforButton.Count < 4)
             {
-                //// Fill rest of the slots with default images
+                //// Fill rest of the slots with default images, in a copy of the caller's collection
+                imagesforButton = new ObservableCollection<ImageSource>(imagesforButton);
                 int count = 4 - imagesforButton.Count;
                 for (int i = 0; i < count; i++)
                 {
