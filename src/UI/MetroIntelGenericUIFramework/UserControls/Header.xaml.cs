@@ -233,12 +233,15 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             TitleGrid.RowDefinitions[1].Height = new GridLength(1.5, GridUnitType.Star);
             TitleGrid.RowDefinitions[0].Height = new GridLength(1.5, GridUnitType.Star);
+            TitleGrid.Margin = new Thickness(0);
             Applicationtitle.Margin = new Thickness(10, 0, 0, 0);
             Applicationtitle.Text = PageTitle;
             Back_Arrow.Visibility = !IsBackArrowCollapsed ? Visibility.Visible : Visibility.Collapsed;
 
             if (itemContainerStyleMenu.Items.Count > 0)
             {
+                TitleMenu.SetValue(KeyboardNavigation.IsTabStopProperty, true);
+                itemContainerStyleMenu.SetValue(KeyboardNavigation.IsTabStopProperty, true);
                 TitleBlock.Text = itemContainerStyleMenu.Items.OfType<MenuItem>().First().Header.ToString();
             }
         }

@@ -232,11 +232,14 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             TitleGrid.RowDefinitions[1].Height = new GridLength(1.5D, GridUnitType.Star);
             TitleGrid.RowDefinitions[0].Height = new GridLength(1.5D, GridUnitType.Star);
+            TitleGrid.Margin = new Thickness(0);
             Applicationtitle.Margin = new Thickness(10, 0, 0, 0);
             Applicationtitle.Text = PageTitle;
             this.Back_Arrow.Visibility = !IsBackArrowCollapsed ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             if (itemContainerStyleMenu.Items.Count > 0)
             {
+                TitleMenu.SetValue(System.Windows.Input.KeyboardNavigation.IsTabStopProperty, true);
+                itemContainerStyleMenu.SetValue(System.Windows.Input.KeyboardNavigation.IsTabStopProperty, true);
                           
                 if (SelectedIndex >= 0 && SelectedIndex < itemContainerStyleMenu.Items.Count)
                 {
