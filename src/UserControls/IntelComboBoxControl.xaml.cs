@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Threading;
-using System.Diagnostics.CodeAnalysis;
 
 using MetroIntelGenericUIFramework.Common.Utils;
 using MetroIntelGenericUIFramework.Common;
@@ -21,41 +20,9 @@ namespace MetroIntelGenericUIFramework.UserControls
         public static readonly DependencyProperty IsToolTipEnabledProperty =
         DependencyProperty.Register("ToolTipEnabled", typeof(bool), typeof(UserControls.Header), new FrameworkPropertyMetadata());
 
-        private RoutedEventHandler _toolTipClick;
-
         private MouseDownDelegate selectionChangedDelegate;
 
-        public event RoutedEventHandler ToolTipClicked
-        {
-            add
-            {
-                RoutedEventHandler handlerCopy = _toolTipClick;
-                RoutedEventHandler handlerExpected;
-
-                do
-                {
-                    handlerExpected = handlerCopy;
-                    RoutedEventHandler handlerNew = (RoutedEventHandler)Delegate.Combine(handlerExpected, value);
-
-                    handlerCopy = Interlocked.CompareExchange<RoutedEventHandler>(ref _toolTipClick, handlerNew, handlerExpected);
-                }
-                while (handlerCopy != handlerExpected);
-            }
-            remove
-            {
-                RoutedEventHandler handlerCopy = _toolTipClick;
-                RoutedEventHandler handlerExpected;
-
-                do
-                {
-                    handlerExpected = handlerCopy;
-                    RoutedEventHandler handlerNew = (RoutedEventHandler)Delegate.Remove(handlerExpected, value);
-
-                    handlerCopy = Interlocked.CompareExchange<RoutedEventHandler>(ref _toolTipClick, handlerNew, handlerExpected);
-                }
-                while (handlerCopy != handlerExpected);
-            }
-        }
+        public event RoutedEventHandler ToolTipClicked;
         #endregion
 
         public bool ToolTipEnabled
@@ -85,9 +52,9 @@ namespace MetroIntelGenericUIFramework.UserControls
 
         private void OnButtonClicked(object sender, RoutedEventArgs e)
         {
-            if (_toolTipClick != null)
+            if (ToolTipClicked != null)
             {
-                _toolTipClick(this, e);
+                ToolTipClicked(this, e);
 
             }
             var scope = FocusManager.GetFocusScope(this);
