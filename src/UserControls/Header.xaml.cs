@@ -20,7 +20,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         private const double MenuTitleMarginValue = 2.5;
         private int menuItemsCount;
         private int _titleBarClickCount;
-        private DateTime _lastAppBarCountSetTime;
+        private DateTime _lastTitleBarCountSetTime;
         private MenuItemClickDelegate _menuSelectionchanged;
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             set
             {
                 _titleBarClickCount = value;
-                _lastAppBarCountSetTime = DateTime.Now;
+                _lastTitleBarCountSetTime = DateTime.Now;
             }
         }
 
@@ -385,7 +385,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             if (e.ClickCount == 2 && e.LeftButton == MouseButtonState.Pressed)
             {
-                TitleBarClickCount = (DateTime.Now - _lastAppBarCountSetTime <= TimeSpan.FromMilliseconds(750)) ? 2 : 1;
+                TitleBarClickCount = (DateTime.Now - _lastTitleBarCountSetTime <= TimeSpan.FromMilliseconds(750)) ? 2 : 1;
             }
 
             if (TitleBarClickCount > 1)

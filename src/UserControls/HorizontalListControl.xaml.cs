@@ -186,16 +186,16 @@ namespace MetroIntelGenericUIFramework.UserControls
 
         private void SelectEx(string item, bool internalUpdate)
         {
-            foreach (object numOfElements in gridHzListControl.Children)
+            foreach (object element in gridHzListControl.Children)
             {
-                if (numOfElements.GetType() == typeof(Grid))
+                if (element.GetType() == typeof(Grid))
                 {
-                    Grid gridItem = numOfElements as Grid;
+                    Grid gridItem = element as Grid;
                     if (gridItem != null)
                     {
-                        foreach (object items in gridItem.Children)
+                        foreach (object child in gridItem.Children)
                         {
-                            ReadOnlyTextBox radioButton = items as ReadOnlyTextBox;
+                            ReadOnlyTextBox radioButton = child as ReadOnlyTextBox;
                             if (radioButton != null)
                             {
                                 if (item.Equals(radioButton.Text))
@@ -228,9 +228,9 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             string currentItem = null;
 
-            foreach (object numOfElements in gridHzListControl.Children.OfType<Grid>().SelectMany(row => row.Children.Cast<object>()))
+            foreach (object element in gridHzListControl.Children.OfType<Grid>().SelectMany(row => row.Children.Cast<object>()))
             {
-                ReadOnlyTextBox radioButton = numOfElements as ReadOnlyTextBox;
+                ReadOnlyTextBox radioButton = element as ReadOnlyTextBox;
 
                 if (radioButton != null && radioButton.IsChecked)
                 {

@@ -78,7 +78,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             set
             {
                 _titleBarClickCount = value;
-                this._lastAppBarCountSetTime = DateTime.Now;
+                this._lastTitleBarCountSetTime = DateTime.Now;
             }
         }
         /// <summary>
@@ -419,7 +419,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         /// <summary>
         /// Holds when we set the _titleBarClickCount
         /// </summary>
-        private DateTime _lastAppBarCountSetTime;
+        private DateTime _lastTitleBarCountSetTime;
 
         /// <summary>
         /// Holds MenuItemClickDelegate instance
@@ -469,7 +469,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
             if (e.ClickCount == 2 && e.LeftButton == MouseButtonState.Pressed)
             {
-                this.TitleBarClickCount = (DateTime.Now - this._lastAppBarCountSetTime) <= TimeSpan.FromMilliseconds(750) ?
+                this.TitleBarClickCount = (DateTime.Now - this._lastTitleBarCountSetTime) <= TimeSpan.FromMilliseconds(750) ?
                    2 : 1;
 
             }

@@ -10,7 +10,7 @@ using MetroIntelGenericUIFramework.Common.Utils;
 namespace MetroIntelGenericUIFramework.UserControls
 {
     /// <summary>
-    /// Interaction logic for menuList.xaml
+    /// Interaction logic for MenuListControl.xaml
     /// </summary>
     public partial class MenuListControl : UserControl
     {
