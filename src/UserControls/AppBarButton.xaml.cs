@@ -127,7 +127,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         /// </summary>
         /// <param name="caption">The caption.</param>
         /// <param name="type">The type.</param>
-        public AppBarButton(string caption, AppBarButton.AppBarButtonType type)
+        public AppBarButton(string caption, AppBarButtonType type)
         {
             this.InitializeComponent();
             this._button = new Button { Content = caption, Tag = caption, Visibility = Visibility.Visible, Style = (Style)this.TryFindResource("AppBarButtonStyle") };
@@ -244,8 +244,7 @@ namespace MetroIntelGenericUIFramework.UserControls
                 int count = 4 - imagesforButton.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    var imgs = (ImageSource)this.Resources["applyrestImage"];
-                    imagesforButton.Add(imgs);
+                    imagesforButton.Add((ImageSource)this.Resources["applyrestImage"]);
                 }
             }
 

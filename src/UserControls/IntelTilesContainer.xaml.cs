@@ -126,8 +126,7 @@ namespace MetroIntelGenericUIFramework.UserControls
 
         private void InteltileMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            System.Windows.Input.MouseEventArgs m = e as System.Windows.Input.MouseEventArgs;
-            this._current = m.GetPosition(this.TileCanvas).X;
+            this._current = e.GetPosition(this.TileCanvas).X;
             double width = this.TileCanvas.ActualWidth;
             if (this._current > (0.8 * width))
             {

@@ -206,7 +206,7 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             if (IsMouseOver == false)
             {
-                textBoxGrid.Background = (Brush)Brushes.Transparent;
+                textBoxGrid.Background = Brushes.Transparent;
             }
         }
 
@@ -228,7 +228,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
             if (IsFocused == false)
             {
-                textBoxGrid.Background = (Brush)Brushes.Transparent;
+                textBoxGrid.Background = Brushes.Transparent;
             }
         }
 

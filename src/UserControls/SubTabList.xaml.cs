@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using MetroIntelGenericUIFramework.Common.Delegates;
-using MetroIntelGenericUIFramework.UserControls;
 using MetroIntelGenericUIFramework.ViewModels;
 
 namespace MetroIntelGenericUIFramework.UserControls
@@ -25,7 +24,7 @@ namespace MetroIntelGenericUIFramework.UserControls
             {
                 subtabItems[i] = new SubTab();
                 string currLabelName = labelNamesList[i];
-                subtabItems[i].DataContext = currentSelected.Equals(currLabelName) ? new SubTabControlVM(currLabelName, true, tabChanged) : new SubTabControlVM(currLabelName, false, tabChanged);
+                subtabItems[i].DataContext = new SubTabControlVM(currLabelName, currentSelected.Equals(currLabelName), tabChanged);
 
                 StackSubTabControl.Children.Add(subtabItems[i]);
             }
