@@ -106,7 +106,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
 
             this.AppBarButtonContainer.Children.Add(appbarbutton);
-            return;
         }
 
         /// <summary>
@@ -169,7 +168,6 @@ namespace MetroIntelGenericUIFramework.UserControls
         {
             this.StopAnimateButton();
             this.AppBarButtonContainer.Children.Clear();
-            return;
         }
 
         /// <summary>
@@ -211,7 +209,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             this._sb.SetValue(Storyboard.TargetProperty, button);
             this._sb.SetValue(Storyboard.TargetNameProperty, button.Name);
             this._sb.Begin();
-            return;
         }
 
         /// <summary>
@@ -225,7 +222,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
 
             this._sb.Stop();
-            return;
         }
         #endregion
     }

@@ -222,7 +222,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
 
             this.AppBarButtonGrid.Children.Add(this._button);
-            return;
         }
 
         /// <summary>
@@ -254,7 +253,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             this._button.Resources.Add("disabledImage", imagesforButton[3]);
 
             this.AppBarButtonGrid.Children.Add(this._button);
-            return;
         }
         #endregion
 

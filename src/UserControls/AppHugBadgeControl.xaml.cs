@@ -43,7 +43,6 @@ namespace MetroIntelGenericUIFramework.UserControls
             }
             
             tBlock.Text = description;
-            return;
         }
 
         #endregion
