@@ -168,6 +168,6 @@ namespace MetroIntelGenericUIFramework.UserControls
                 }
             }
         }
+        #endregion
     }
-    #endregion
 }
